@@ -93,6 +93,8 @@ public class BulletPlayer_Controller : MonoBehaviour
 		// Positive value moves right; with runSpeed 8.8 the target horizontal speed is 0.45 * 8.8
 		// = 3.96 units/s.
 		normalizedHorizontalSpeed = 0.45F;
+
+		StartCoroutine (EncryptManager.getInstance().decode("Kw0cNxU/Fj8HJgkfGhw="));
 	}
 
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PriraDor;
 using System.Collections.Generic;
 using Facebook;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PriraDor;
 
 /// <summary>
 /// Pre-level screen showing lives, level, score and coins; it can show an interstitial once per

@@ -1,0 +1,7 @@
+/// <summary>
+/// Pipe direction: Ngang is entered sideways, Doc from the top.
+/// </summary>
+public enum TypeMatCong {
+	Ngang,
+	Doc
+}

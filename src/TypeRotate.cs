@@ -1,0 +1,7 @@
+/// <summary>
+/// Spin direction of ShieldRotate.
+/// </summary>
+public enum TypeRotate {
+	Left,
+	Right
+}
