@@ -45,4 +45,11 @@ public abstract class GameTest
 	protected static PlayerController Hero { get { return Object.FindObjectOfType<PlayerController>(); } }
 	protected static GameObject Named(string name) { return Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
 	protected static void Place(Component c, float x, float y) { c.transform.position = new Vector3(x, y); }
+
+	/// <summary>Runs frames until the condition holds, at most the given number; says whether it came.</summary>
+	protected static bool Until(System.Func<bool> condition, int frames = 600)
+	{
+		for (int i = 0; i < frames && !condition(); i++) Engine.Step();
+		return condition();
+	}
 }
