@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Prime31;
@@ -205,7 +206,7 @@ public static class Scenes
 	// A block: a solid box and a thin trigger on its top face, where enemies and items meet it.
 	static void Block(Transform level, float x, int numItem, GameObject item)
 	{
-		GameObject g = Solid(level, "block" + x, x, -0.05f, 0.5f, 0.5f, BlockLayer, BlockTag);
+		GameObject g = Solid(level, "block" + x.ToString(CultureInfo.InvariantCulture), x, -0.05f, 0.5f, 0.5f, BlockLayer, BlockTag);
 		Box(g, 0.5f, 0.1f, true, 0.25f);
 		Brick_Item_Controller brick = g.AddComponent<Brick_Item_Controller>();
 		brick.numItem = numItem;
