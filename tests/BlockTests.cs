@@ -82,15 +82,15 @@ public class BlockTests : GameTest
 	{
 		Load(Scenes.LevelScene);
 		Named("Enemy1").SetActive(false);
-		HitFromBelow(5f);
+		HitFromBelow(7f);
 		GameObject flower = Active<Item_Hoa_Controller>().gameObject;
 		GameContex.isSupperMario = true;
-		Place(Hero, 5f, 1.2f);
+		Place(Hero, 7f, 1.2f);
 		Run("wait 30");
 		Assert.True(GameContex.isShooting);
 		Assert.True(flower == null);
 		GameContex.isSupperMario = GameContex.isShooting = false;
-		GameObject prefab = Named("block5").GetComponent<Brick_Item_Controller>().item_Ins;
+		GameObject prefab = Named("block7").GetComponent<Brick_Item_Controller>().item_Ins;
 		Object.Instantiate(prefab, Hero.transform.position, Quaternion.identity);
 		Run("wait 1");
 		Assert.True(GameContex.isSupperMario);
@@ -101,17 +101,17 @@ public class BlockTests : GameTest
 	public void TheStarGivesAShieldThatKillsEnemiesOnTouchAndEndsAbout16SecondsLater()
 	{
 		Load(Scenes.LevelScene);
-		HitFromBelow(7f);
+		HitFromBelow(9f);
 		Assert.True(Until(() => GameContex.isShield));
 		Assert.Equal(1000, GameContex.numScore);
 		EnemyController shell = Named("Enemy2").GetComponent<EnemyController>();
-		Place(Hero, 12.5f, -1.25f);
-		Run("wait 60");
+		Place(Hero, shell.transform.position.x, -1.25f);
+		Run("wait 5");
 		Assert.True(shell.enemyDie);
 		Assert.False(Hero.playerDie);
-		Run("wait 780");
+		Run("wait 890");
 		Assert.True(GameContex.isShield);
-		Run("wait 120");
+		Run("wait 70");
 		Assert.False(GameContex.isShield);
 	}
 

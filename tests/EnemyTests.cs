@@ -13,7 +13,7 @@ public class EnemyTests : GameTest
 	{
 		Load(Scenes.LevelScene);
 		EnemyController walker = Enemy(TypeEnemy.Enemy1);
-		Place(Hero, 6f, 1.5f);
+		Place(Hero, 8f, 1.5f);
 		Run("wait 30");
 		Assert.True(walker.enemyDie);
 		Assert.Equal(100, GameContex.numScore);

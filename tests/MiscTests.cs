@@ -71,11 +71,11 @@ public class MiscTests : GameTest
 	{
 		Load(Scenes.LevelScene);
 		EnemyController walker = Named("Enemy1").GetComponent<EnemyController>();
-		Place(Hero, 1f, -1.25f);
+		Place(Hero, 3.5f, -1.25f);
 		Assert.True(Until(() => walker.normalizedHorizontalSpeed > 0f));
-		Assert.True(walker.transform.position.x > 4.75f);
+		Assert.True(walker.transform.position.x > 6.75f);
 		Assert.True(Until(() => walker.normalizedHorizontalSpeed < 0f));
-		Assert.True(walker.transform.position.x < 7.25f);
+		Assert.True(walker.transform.position.x < 9.25f);
 		Assert.Equal(0.45f, walker.transform.position.y, 3);
 	}
 }
