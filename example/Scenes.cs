@@ -231,18 +231,19 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// One layout for every level: ground with a pit, walls, two rows of blocks (coins, the grow item,
+	/// One layout for every level: ground with a pit (it has a floor far below the death line), walls, two rows of blocks (coins, the grow item,
 	/// the flower, the star and plain bricks), one enemy of each kind and a plant, a pipe to the next
 	/// level, and the flagpole with its flag.
 	/// </summary>
 	static GameObject Layout(int n, GameObject grow, GameObject flower, GameObject star)
 	{
 		Transform level = Obj("level" + n, null, 0f, 0f).transform;
-		Solid(level, "ground", 3f, -2f, 14f, 1f, GroundLayer, null);
-		Solid(level, "ground", 25.75f, -2f, 28.5f, 1f, GroundLayer, null);
+		Solid(level, "ground", 3f, -3.75f, 14f, 4.5f, GroundLayer, null);
+		Solid(level, "ground", 25.75f, -3.75f, 28.5f, 4.5f, GroundLayer, null);
+		Solid(level, "ground", 10.75f, -6.25f, 1.5f, 0.5f, GroundLayer, null);
 		Solid(level, "wall", -3.75f, 0.5f, 0.5f, 4f, WallLayer, WallTag);
 		Solid(level, "wall", 9.5f, 0.45f, 0.5f, 0.5f, WallLayer, WallTag);
-		Solid(level, "wall", 19f, -1f, 0.5f, 1f, WallLayer, WallTag);
+		Solid(level, "wall", 20f, -1f, 0.5f, 1f, WallLayer, WallTag);
 		Solid(level, "wall", 38.25f, 0.5f, 0.5f, 4f, WallLayer, EndTag);
 		Block(level, 1f, 3, null);
 		Block(level, 1.5f, 0, null);
@@ -256,11 +257,11 @@ public static class Scenes
 		Enemy(level, TypeEnemy.Enemy1, 8f, 0.45f);
 		Enemy(level, TypeEnemy.Enemy2, 13f, -1.25f);
 		Enemy(level, TypeEnemy.Enemy3, 16f, -1.25f);
-		EnemyController flier = Enemy(level, TypeEnemy.Enemy4, 22f, -1.2f);
+		EnemyController flier = Enemy(level, TypeEnemy.Enemy4, 23f, -1.2f);
 		flier.posEnemy4Min = flier.posEnemyShootMin = -1.2f;
 		flier.posEnemy4Max = 0.2f;
 		flier.posEnemyShootMax = -0.8f;
-		GameObject plant = Obj("plant", level, 24f, -2f, PlantTag, PlantLayer);
+		GameObject plant = Obj("plant", level, 25f, -2f, PlantTag, PlantLayer);
 		Box(plant, 0.4f, 0.8f, true);
 		plant.AddComponent<EnemyHoaController>();
 		GameObject pipe = Solid(level, "pipe", 28f, -1f, 0.8f, 1f, WallLayer, PipeTag);

@@ -98,9 +98,9 @@ public class EnemyTests : GameTest
 	{
 		Load(Scenes.LevelScene);
 		GameContex.isShooting = true;
-		Place(Hero, 12f, -1.25f);
-		Run("key LeftArrow", "down ShootButton", "up ShootButton", "wait 30");
-		Place(Hero, 25.5f, -1.25f);
+		Place(Hero, 9.2f, -1.25f);
+		Run("down ShootButton", "up ShootButton", "wait 60");
+		Place(Hero, 19.5f, -1.25f);
 		GameObject bullet = Named("BulletHero");
 		Assert.True(bullet.transform.position.y < -2.4f);
 		Assert.True(Until(() => bullet == null, 216));
@@ -110,7 +110,7 @@ public class EnemyTests : GameTest
 	public void TheFlierShootsBulletsThatFlyLeftAndVanishOnTheMap()
 	{
 		Load(Scenes.LevelScene);
-		Place(Hero, 17f, -1.25f);
+		Place(Hero, 18.5f, -1.25f);
 		Run("wait 300");
 		GameObject bullet = Named("BulletEnemy");
 		Assert.NotNull(bullet);
@@ -131,7 +131,7 @@ public class EnemyTests : GameTest
 		Assert.True(Until(() => plant.position.y > low + 1f));
 		Assert.True(Until(() => plant.position.y <= low + 0.01f));
 		Assert.True(Until(() => plant.position.y > low + 1f));
-		Place(Hero, 23.2f, -1.25f);
+		Place(Hero, 24.2f, -1.25f);
 		Run("down ShootButton", "up ShootButton", "wait 30");
 		Assert.True(plant == null);
 		Assert.Equal(300, GameContex.numScore);

@@ -61,9 +61,9 @@ public class MiscTests : GameTest
 		Place(Hero, 1f, 1f);
 		Run("wait 30");
 		Assert.Equal(0.45f, Hero.transform.position.y, 3);
-		Place(Hero, 18f, -1.25f);
+		Place(Hero, 19f, -1.25f);
 		Run("key RightArrow 60");
-		Assert.Equal(18.6f, Hero.transform.position.x, 3);
+		Assert.Equal(19.6f, Hero.transform.position.x, 3);
 	}
 
 	[Fact]
