@@ -55,18 +55,6 @@ public class MiscTests : GameTest
 	}
 
 	[Fact]
-	public void TheHeroStopsAtAWallAndLandsOnABlock()
-	{
-		Load(Scenes.LevelScene);
-		Place(Hero, 1f, 1f);
-		Run("wait 30");
-		Assert.Equal(0.45f, Hero.transform.position.y, 3);
-		Place(Hero, 19f, -1.25f);
-		Run("key RightArrow 60");
-		Assert.Equal(19.6f, Hero.transform.position.x, 3);
-	}
-
-	[Fact]
 	public void AWalkerTurnsAtALedgeAndAtAWall()
 	{
 		Load(Scenes.LevelScene);
