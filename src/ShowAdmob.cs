@@ -98,7 +98,7 @@ public class ShowAdmob: MonoBehaviour
 		//		// Called when an ad request failed to load.
 		bannerView.OnAdFailedToLoad += this.HandleAdFailedToLoad;
 		//		// Called when an ad is clicked.
-		bannerView.OnAdLoaded += this.HandleAdOpened;
+		bannerView.OnAdOpening += this.HandleAdOpened;
 		//		// Called when the user returned from the app after an ad click.
 		bannerView.OnAdClosed += this.HandleAdClosed;
 		//		// Called when the ad click caused the user to leave the application.

@@ -21,8 +21,12 @@ public class MiscTests : GameTest
 		Assert.Equal(1, Count("ad shown: interstitial"));
 		Assert.Contains(D("JgYbJhUjGwEbKgY8TwEcYwk/G0gdJgY0FkgWJhN+"), Output);
 		Assert.Contains(D("JwkBJws1JgYbJhUjGwEbKgY8LAQAMAI0Tw0ZJgkkTxoKIAI5GQ0L"), Output);
-		Run("click ShowAdmob.RequestShowSmallBanner", "click ShowAdmob.ShowSmallBanner");
+		string opened = D("JwkBJws1LgwgMwI+CgxPJhE1ARxPMQIzCgEZJgM=");
+		Run("click ShowAdmob.RequestShowSmallBanner");
+		Assert.DoesNotContain(opened, Output);
+		Run("click ShowAdmob.ShowSmallBanner");
 		Assert.Contains("ad shown: banner", Output);
+		Assert.Contains(opened, Output);
 		Assert.Contains(D("JwkBJws1LgwsLwgjCgxPJhE1ARxPMQIzCgEZJgM="), Output);
 		Run("click ShowAdmob.ShowRewardBasedVideo");
 		Assert.Contains(D("PQ0YIhU0TwoOMAI0Tx4GJwI/TwkLYw4jTwYAN0ciCgkLOkcpChxB"), Output);
