@@ -40,9 +40,9 @@ public static class Program
 				case "click":
 					string[] name = w[1].Split('.');
 					Type type = typeof(MainScene).Assembly.GetType(name[0]);
-					Object target = Object.FindObjectOfType(type);
-					MethodInfo method = type.GetMethod(name[1]);
-					if (target == null || method == null) throw new ArgumentException("no active " + w[1]);
+					Object target = type == null ? null : Object.FindObjectOfType(type);
+					MethodInfo method = target == null || name.Length < 2 ? null : type.GetMethod(name[1]);
+					if (method == null) throw new ArgumentException("no active " + w[1]);
 					Engine.Call(() => method.Invoke(target, new object[method.GetParameters().Length]));
 					break;
 				case "down":

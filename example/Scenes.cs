@@ -28,7 +28,7 @@ public static class Scenes
 
 	public static string D(string text) { return EncryptManager.getInstance().decode(text); }
 
-	/// <summary>Registers the scenes and the sound prefab, then loads the home scene.</summary>
+	/// <summary>Registers the scenes and the sound prefab, then loads the home scene and runs its first frame.</summary>
 	public static void Start()
 	{
 		Engine.RegisterScene(D(HomeScene), Home);
@@ -36,7 +36,7 @@ public static class Scenes
 		Engine.RegisterScene(D(LevelScene), Level);
 		Engine.RegisterResource(D(SoundPrefab), Sounds);
 		Application.LoadLevel(D(HomeScene));
-		Engine.Step();
+		Engine.Step(2);
 	}
 
 	static GameObject Obj(string name, Transform parent, float x, float y, string tag = null, int layer = 0)

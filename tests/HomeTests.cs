@@ -12,7 +12,7 @@ public class HomeTests : GameTest
 	public void HomeStartPlaysMusicClearsPowerUpsInitsServicesAndKeepsOneAdObject()
 	{
 		GameContex.isSupperMario = GameContex.isShooting = GameContex.isShield = true;
-		Engine.Step();
+		Load(Scenes.HomeScene);
 		Assert.False(GameContex.isSupperMario || GameContex.isShooting || GameContex.isShield);
 		Assert.Contains("sound: soundBG", Output);
 		Assert.Contains("facebook: app activated", Output);
@@ -21,6 +21,7 @@ public class HomeTests : GameTest
 		ShowAdmob ads = ShowAdmob.Instance;
 		Load(Scenes.ReadyScene);
 		Load(Scenes.HomeScene);
+		Assert.Equal(1, Count(D(AdLoaded)));
 		Assert.Same(ads, ShowAdmob.Instance);
 		Assert.Single(Engine.Objects, g => g.name == "ShowAdmob");
 		Assert.Contains("ad shown: interstitial", Output);
@@ -30,8 +31,8 @@ public class HomeTests : GameTest
 	public void MusicStaysOffWhenSwitchedOff()
 	{
 		PlayerPrefs.SetInt(D(MusicKey), 1);
-		Engine.Step();
-		Assert.DoesNotContain("sound: soundBG", Output);
+		Load(Scenes.HomeScene);
+		Assert.False(SoundManager.Instance.soundBG.isPlaying);
 	}
 
 	[Fact]

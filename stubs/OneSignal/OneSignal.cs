@@ -1,16 +1,14 @@
-// Stand-in for the OneSignal push SDK: it keeps the app id and the handler; there is no push server here, so nothing arrives.
+// Stand-in for the OneSignal push SDK: it keeps the handler; there is no push server here, so nothing arrives.
 using System.Collections.Generic;
 
 public class OneSignal
 {
 	public delegate void NotificationReceived(string message, Dictionary<string, object> additionalData, bool isActive);
 
-	public static string AppId { get; private set; }
 	public static NotificationReceived Handler { get; private set; }
 
 	public static void Init(string appId, string googleProjectNumber, NotificationReceived inNotificationDelegate)
 	{
-		AppId = appId;
 		Handler = inNotificationDelegate;
 	}
 }

@@ -10,12 +10,12 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public const float FrameTime = 1f / 60f;
+		const float FrameTime = 1f / 60f;
 
 		// Everything the screen and the speaker show goes here.
 		public static TextWriter Out = Console.Out;
 		public static string SceneName { get; private set; }
-		public static int FrameCount { get; private set; }
+		static int FrameCount;
 		public static IEnumerable<GameObject> Objects { get { return live; } }
 
 		internal static readonly List<GameObject> live = new List<GameObject>();
