@@ -15,7 +15,7 @@ namespace UnityEngine
 		// Everything the screen and the speaker show goes here.
 		public static TextWriter Out = Console.Out;
 		public static string SceneName { get; private set; }
-		static int FrameCount;
+		static int frame;
 		public static IEnumerable<GameObject> Objects { get { return live; } }
 
 		internal static readonly List<GameObject> live = new List<GameObject>();
@@ -64,7 +64,7 @@ namespace UnityEngine
 			Physics2D.touching.Clear();
 			pendingScene = SceneName = null;
 			clock = 0;
-			FrameCount = 0;
+			frame = 0;
 			Time.timeScale = 1f;
 		}
 
@@ -73,7 +73,7 @@ namespace UnityEngine
 		{
 			for (int i = 0; i < frames; i++)
 			{
-				FrameCount++;
+				frame++;
 				Time.deltaTime = FrameTime * Time.timeScale;
 				clock += Time.deltaTime;
 				pressed.Clear();
@@ -90,7 +90,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in Behaviours())
 					if (b.started && b.enabled && Alive(b)) Send(b, "Update");
 				foreach (Routine r in routines.ToList())
-					if (!r.done && Alive(r.owner) && r.lastFrame != FrameCount && clock >= r.resumeAt - 1e-9) Advance(r);
+					if (!r.done && Alive(r.owner) && r.lastFrame != frame && clock >= r.resumeAt - 1e-9) Advance(r);
 				routines.RemoveAll(r => r.done || r.owner.destroyed);
 				Physics2D.Step();
 				Reap();
@@ -140,8 +140,8 @@ namespace UnityEngine
 			while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
 			string key = e.GetType().Name + ": " + e.Message + " (in " + where + ")";
 			int last;
-			if (!reported.TryGetValue(key, out last) || last < FrameCount - 1) Out.WriteLine("error: " + key);
-			reported[key] = FrameCount;
+			if (!reported.TryGetValue(key, out last) || last < frame - 1) Out.WriteLine("error: " + key);
+			reported[key] = frame;
 		}
 
 		internal static void Wake(GameObject g, bool children)
@@ -165,7 +165,7 @@ namespace UnityEngine
 
 		static void Advance(Routine r)
 		{
-			r.lastFrame = FrameCount;
+			r.lastFrame = frame;
 			bool more;
 			try { more = r.body.MoveNext(); }
 			catch (Exception e) { Report(e, r.owner.GetType().Name + "." + (r.name ?? "coroutine")); more = false; }
