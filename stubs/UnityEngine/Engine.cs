@@ -25,7 +25,6 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, int> prefs = new Dictionary<string, int>();
 		internal static readonly Dictionary<string, Func<Object>> resources = new Dictionary<string, Func<Object>>();
 		internal static bool building;
-		internal static int cloning;
 		internal static string pendingScene;
 		internal static double clock;
 
@@ -195,7 +194,6 @@ namespace UnityEngine
 		internal static GameObject Clone(GameObject original, Vector3? position)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			cloning++;
 			GameObject copy = Copy(original, map);
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component && !(pair.Key is Transform))
@@ -207,9 +205,8 @@ namespace UnityEngine
 							if (value is Object && map.TryGetValue((Object)value, out mapped)) value = mapped;
 							f.SetValue(pair.Value, value);
 						}
-			cloning--;
 			if (position.HasValue) copy.transform.position = position.Value;
-			if (cloning == 0) Wake(copy, true);
+			Wake(copy, true);
 			return copy;
 		}
 

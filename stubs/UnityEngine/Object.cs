@@ -91,7 +91,7 @@ namespace UnityEngine
 		{
 			T c = new T();
 			Attach(c);
-			if (!Engine.building && Engine.cloning == 0) Engine.Wake(this, false);
+			Engine.Wake(this, false);
 			return c;
 		}
 
