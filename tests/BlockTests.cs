@@ -49,6 +49,19 @@ public class BlockTests : GameTest
 	}
 
 	[Fact]
+	public void ABrickBrokenUnderTheWalkingItemLetsItLeaveWithoutAnError()
+	{
+		Load(Scenes.LevelScene);
+		HitFromBelow(2f);
+		Item_Nam_Controller item = Active<Item_Nam_Controller>();
+		Assert.True(Until(() => item.transform.position.x > 2.2f, 900));
+		GameContex.isSupperMario = true;
+		HitFromBelow(2.5f);
+		Assert.Null(Named("block2.5"));
+		Assert.DoesNotContain("error:", Output);
+	}
+
+	[Fact]
 	public void AHitKnocksTheEnemyOnTheBlockOffAndTurnsTheWalkingItem()
 	{
 		Load(Scenes.LevelScene);

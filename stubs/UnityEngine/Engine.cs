@@ -239,6 +239,7 @@ namespace UnityEngine
 		{
 			List<Object> list = doomed.ToList();
 			doomed.Clear();
+			Physics2D.Leave(list);
 			foreach (Object o in list) Kill(o);
 		}
 

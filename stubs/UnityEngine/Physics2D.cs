@@ -140,6 +140,17 @@ namespace UnityEngine
 			touching.UnionWith(now);
 		}
 
+		// Colliders about to be destroyed tell their exits first, while they can still be read, as Unity's callbacksOnDisable does.
+		internal static void Leave(List<Object> dying)
+		{
+			Func<Collider2D, bool> going = c => dying.Any(o => o == c || (o is GameObject && Engine.Within(c.owner.transform, ((GameObject)o).transform)));
+			foreach (Tuple<Collider2D, Collider2D> p in touching.Where(p => going(p.Item1) || going(p.Item2)).ToList())
+			{
+				touching.Remove(p);
+				Tell(p, "OnTriggerExit2D");
+			}
+		}
+
 		static void Tell(Tuple<Collider2D, Collider2D> pair, string message)
 		{
 			Tell(pair.Item1, pair.Item2, message);
