@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -68,7 +69,7 @@ public static class Program
 		}
 	}
 
-	/// <summary>The screen: the scene, then each active object with its position and what it shows.</summary>
+	/// <summary>The screen: the scene, then each active object with its position, what it shows, and a colour, scale or angle off its default.</summary>
 	static void Show(string text)
 	{
 		Engine.Out.WriteLine("scene " + Engine.SceneName);
@@ -79,6 +80,10 @@ public static class Program
 			if (g.GetComponent<tk2dTextMesh>() != null) shows += " text '" + g.GetComponent<tk2dTextMesh>().text + "'";
 			if (g.GetComponent<UISprite>() != null) shows += " sprite " + g.GetComponent<UISprite>().spriteName;
 			if (g.GetComponent<tk2dSpriteAnimator>() != null) shows += " clip " + g.GetComponent<tk2dSpriteAnimator>().clipName;
+			UILabel label = g.GetComponent<UILabel>();
+			if (label != null && !label.color.Equals(Color.white)) shows += string.Format(CultureInfo.InvariantCulture, " colour ({0:F2}, {1:F2}, {2:F2})", label.color.r, label.color.g, label.color.b);
+			if (g.transform.lossyScale.x != 1f || g.transform.lossyScale.y != 1f) shows += " scale " + g.transform.lossyScale;
+			if (g.transform.eulerAngles.z != 0f) shows += " angle " + g.transform.eulerAngles.z.ToString("F1", CultureInfo.InvariantCulture);
 			Engine.Out.WriteLine(g.name + " " + g.transform.position + shows);
 		}
 	}

@@ -15,6 +15,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return local; } set { local = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
 		float worldAngle { get { return angle + (parentTransform == null ? 0f : parentTransform.worldAngle); } }
+		public Vector3 eulerAngles { get { return new Vector3(0f, 0f, (worldAngle % 360f + 360f) % 360f); } }
 		public Vector3 lossyScale { get { return parentTransform == null ? scale : Multiply(parentTransform.lossyScale, scale); } }
 
 		public Vector3 position
