@@ -13,6 +13,15 @@ public class BlockTests : GameTest
 
 	static T Active<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
+	// Releases the grow item and lets it walk onto the plain brick at 2.5.
+	static Item_Nam_Controller GrowItemOnThePlainBrick()
+	{
+		HitFromBelow(2f);
+		Item_Nam_Controller item = Active<Item_Nam_Controller>();
+		Assert.True(Until(() => item.transform.position.x > 2.2f, 900));
+		return item;
+	}
+
 	[Fact]
 	public void ACoinBlockGivesACoinAHitUntilItIsUsedUp()
 	{
@@ -52,9 +61,7 @@ public class BlockTests : GameTest
 	public void ABrickBrokenUnderTheWalkingItemLetsItLeaveWithoutAnError()
 	{
 		Load(Scenes.LevelScene);
-		HitFromBelow(2f);
-		Item_Nam_Controller item = Active<Item_Nam_Controller>();
-		Assert.True(Until(() => item.transform.position.x > 2.2f, 900));
+		GrowItemOnThePlainBrick();
 		GameContex.isSupperMario = true;
 		HitFromBelow(2.5f);
 		Assert.Null(Named("block2.5"));
@@ -65,9 +72,7 @@ public class BlockTests : GameTest
 	public void AHitKnocksTheEnemyOnTheBlockOffAndTurnsTheWalkingItem()
 	{
 		Load(Scenes.LevelScene);
-		HitFromBelow(2f);
-		Item_Nam_Controller item = Active<Item_Nam_Controller>();
-		Assert.True(Until(() => item.transform.position.x > 2.2f, 900));
+		Item_Nam_Controller item = GrowItemOnThePlainBrick();
 		Assert.True(item.normalizedHorizontalSpeed > 0f);
 		HitFromBelow(2.5f);
 		Assert.True(item.normalizedHorizontalSpeed < 0f);
