@@ -781,8 +781,8 @@ public class EnemyController : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Every 2.2 s fires only while within the shoot height band and after the enemy has started
-	/// running.
+	/// Every 2.2 s fires only while within the shoot height band, after the enemy has started
+	/// running, and while it is alive.
 	/// </summary>
 	IEnumerator Enemy4_StartShoot()
 	{
@@ -793,7 +793,7 @@ public class EnemyController : MonoBehaviour
 			{
 				if(transform.localPosition.y <= posEnemyShootMax)
 				{
-					if(startRun)
+					if(startRun && !enemyDie)
 					{
 						StartCoroutine(EncryptManager.getInstance().decode("KgYKLh5kMDsHLAgk"));
 						_animator.Play(EncryptManager.getInstance().decode("KgYKLh5kMDsHLAgk"));
@@ -813,6 +813,7 @@ public class EnemyController : MonoBehaviour
 		// Delay lets the shoot animation begin before the bullet appears.
 		yield return new WaitForSeconds (0.26f);
 
+		if (enemyDie) yield break;
 
 
 		PriraDor.SoundManager.EnemyShoot ();
@@ -852,6 +853,7 @@ public class EnemyController : MonoBehaviour
 		// Returns to the fly animation after the shoot animation has had 0.526 s.
 		yield return new WaitForSeconds (0.526f);
 
+		if (enemyDie) yield break;
 		_animator.Play (EncryptManager.getInstance ().decode ("KgYKLh5kMC4DOg=="));
 
 	}

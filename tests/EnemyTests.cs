@@ -61,17 +61,21 @@ public class EnemyTests : GameTest
 	}
 
 	[Fact]
-	public void HopperAndFlierDieWithTheirScoresAndTheFlierStopsFlying()
+	public void HopperAndFlierDieWithTheirScoresAndTheDeadFlierNeitherFliesNorShoots()
 	{
 		Load(Scenes.LevelScene);
 		Enemy(TypeEnemy.Enemy3).EnemyDie(true);
 		Assert.Equal(300, GameContex.numScore);
 		EnemyController flier = Enemy(TypeEnemy.Enemy4);
+		Place(Hero, 18.5f, -1.25f);
+		Run("wait 90");
+		Place(flier, 23f, -1f);
 		flier.EnemyDie(true);
 		Assert.Equal(600, GameContex.numScore);
-		float y = flier.transform.position.y;
-		Run("wait 30");
-		Assert.Equal(y, flier.transform.position.y);
+		Run("wait 60");
+		Assert.Equal(-1f, flier.transform.position.y);
+		Assert.Equal(0, Count("sound: soundEnemyShoot"));
+		Assert.Equal(D("KgYKLh5kMCwGJg=="), flier.GetComponent<tk2dSpriteAnimator>().clipName);
 	}
 
 	[Fact]
