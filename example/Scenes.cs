@@ -77,7 +77,10 @@ public static class Scenes
 	{
 		Obj("HomeScene", null, 0f, 0f).AddComponent<HomeScene>().popupExit = Hidden(Obj("PopupExit", null, 0f, 0f));
 		Obj("HomeButton", null, 0f, -1f).AddComponent<HomeButton>();
-		Obj("ShowAdmob", null, 0f, 0f).AddComponent<ShowAdmob>();
+		// The ad unit ids set in the inspector: the ad network's published test ids.
+		ShowAdmob ads = Obj("ShowAdmob", null, 0f, 0f).AddComponent<ShowAdmob>();
+		ads.interUnitId = "ca-app-pub-3940256099942544/1033173712";
+		ads.banerUnitId = "ca-app-pub-3940256099942544/6300978111";
 		GameObject setting = Obj("PopupSetting", null, 0f, 0f);
 		PopupSetting popup = setting.AddComponent<PopupSetting>();
 		popup.btn_sound = Obj("btn_sound", setting.transform, -1f, 0f);

@@ -28,7 +28,7 @@ public class ShowAdmob: MonoBehaviour
 	private InterstitialAd interstitial; // banner admod tu dong nho
 	public RewardBasedVideoAd rewardBasedVideo;
 
-	private string banerUnitId;
+	public string banerUnitId;
 	public string interUnitId;
 
 	// sử dụng Singleton
@@ -89,7 +89,7 @@ public class ShowAdmob: MonoBehaviour
 	}
 
 	/// <summary>
-	/// Builds a top smart banner; banerUnitId is never assigned in this class.
+	/// Builds a top smart banner; banerUnitId is set in the inspector, as interUnitId is.
 	/// </summary>
 	public void RequestShowSmallBanner() {
 		string TAG = EncryptManager.getInstance().decode("JiY8BjUEMCkhBzUfJiwwASYeIS09HCYUMD0hCjMPJiwwCyICKg==");

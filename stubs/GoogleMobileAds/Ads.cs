@@ -1,4 +1,4 @@
-// Stand-in for Google Mobile Ads (AdMob): there is no ad network here; an ad loads blank, and showing it writes a line and uses it up.
+// Stand-in for Google Mobile Ads (AdMob): there is no ad network here; an ad with an ad unit id loads blank, and showing it writes a line and uses it up.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -50,12 +50,19 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdClosed;
 		public event EventHandler<EventArgs> OnAdLeavingApplication;
 		readonly string kind;
+		protected string adUnitId;
 		bool loaded;
 
-		protected Ad(string kind) { this.kind = kind; }
+		protected Ad(string kind, string adUnitId) { this.kind = kind; this.adUnitId = adUnitId; }
 
+		// An ad without an ad unit id cannot be requested from any network.
 		public void LoadAd(AdRequest request)
 		{
+			if (string.IsNullOrEmpty(adUnitId))
+			{
+				if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "no ad unit id" });
+				return;
+			}
 			loaded = true;
 			if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
 		}
@@ -77,12 +84,12 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView : Ad
 	{
-		public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base("banner") { }
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base("banner", adUnitId) { }
 	}
 
 	public class InterstitialAd : Ad
 	{
-		public InterstitialAd(string adUnitId) : base("interstitial") { }
+		public InterstitialAd(string adUnitId) : base("interstitial", adUnitId) { }
 	}
 
 	public class RewardBasedVideoAd : Ad
@@ -91,9 +98,9 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdStarted;
 		public event EventHandler<Reward> OnAdRewarded;
 
-		RewardBasedVideoAd() : base("rewarded video") { }
+		RewardBasedVideoAd() : base("rewarded video", null) { }
 
-		public void LoadAd(AdRequest request, string adUnitId) { LoadAd(request); }
+		public void LoadAd(AdRequest request, string adUnitId) { this.adUnitId = adUnitId; LoadAd(request); }
 		protected override void Started() { if (OnAdStarted != null) OnAdStarted(this, EventArgs.Empty); }
 	}
 }
