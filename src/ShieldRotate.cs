@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Spins the shield around Z at a fixed rate in degrees per second; the two directions use
-/// different magnitudes.
+/// Spins the shield around Z at a fixed rate in degrees per second, the same in either direction.
 /// </summary>
 public class ShieldRotate : MonoBehaviour {
 	public TypeRotate typeRotate;
@@ -17,7 +16,7 @@ public class ShieldRotate : MonoBehaviour {
 		if (typeRotate == TypeRotate.Left) {
 			speed = -86;
 		} else {
-			speed = 8686;
+			speed = 86;
 		}
 	}
 	
