@@ -62,9 +62,8 @@ public class HomeScene : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		// GetKey is true every frame the key is held, so this block repeats while Escape stays
-		// down.
-		if (Input.GetKey(KeyCode.Escape)) {
+		// GetKeyDown is true only in the frame the key goes down, so holding Escape acts once.
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			PriraDor.SoundManager.Pause();
 			PriraDor.SoundManager.PlayClickButton();
 			popupExit.SetActive (true);

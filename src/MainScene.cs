@@ -124,7 +124,7 @@ public class MainScene : MonoBehaviour {
 	
 		// Unlike the pause button this does not set isStopClick, so the timer keeps its check and
 		// repeated presses reopen the popup.
-		if (Input.GetKey(KeyCode.Escape) && !isStopClick) {
+		if (Input.GetKeyDown(KeyCode.Escape) && !isStopClick) {
 			PriraDor.SoundManager.Pause();
 			popupPause.SetActive (true);
 			moveButton_Parent.SetActive (false);

@@ -126,8 +126,8 @@ public class PlayerController : MonoBehaviour
 
             _animator.Play(EncryptManager.getInstance().decode("HwQOOgIiMBsaMxc1HTcFNgog"));
 
-            // jumpHeight becomes 1.2 on growing, on shrinking, and on this second item; it is
-            // never set back to 2 in this class.
+            // jumpHeight is 1.2 while big (here, and when the flower grows a small hero); shrinking
+            // sets it back to 2.
             jumpHeight = 1.2f;
 
             Destroy(col.gameObject);
@@ -194,6 +194,9 @@ public class PlayerController : MonoBehaviour
 
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + 0.05f, 0);
 
+            // A star taken while the shield is on cancels the earlier star's timers.
+            StopCoroutine(EncryptManager.getInstance().decode("PQ0CLBE1PAAGJgs0PBwOMQ=="));
+            StopCoroutine(EncryptManager.getInstance().decode("PAAGJgs0PBwOMTgEAC4OLxQ1"));
             StartCoroutine(EncryptManager.getInstance().decode("PQ0CLBE1PAAGJgs0PBwOMQ=="));
             GameObject effectItem = (GameObject)Instantiate(MainScene.Instance.effectAnItem, Vector3.zero, Quaternion.identity);
             Transform item = effectItem.transform;
@@ -237,7 +240,7 @@ public class PlayerController : MonoBehaviour
                         transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + 0.05f, 0);
                         SoundManager.ToSmall();
 
-                        jumpHeight = 1.2f;
+                        jumpHeight = 2f;
 
                         baovePlayer = true;
                         shieldObj.SetActive(true);
@@ -501,7 +504,7 @@ public class PlayerController : MonoBehaviour
                                         SoundManager.ToSmall();
                                         GameContex.isSupperMario = false;
 
-                                        jumpHeight = 1.2f;
+                                        jumpHeight = 2f;
                                         baovePlayer = true;
                                         shieldObj.SetActive(true);
                                         StartCoroutine(EncryptManager.getInstance().decode("KQEBKhQ4MCoOLDE1"));
@@ -702,7 +705,6 @@ public class PlayerController : MonoBehaviour
 
     public void Btn_PlayerDownUp()
     {
-        MainScene.Instance.isPlayerRight = false;
     }
 
     public void Btn_PlayerJumpDown()

@@ -57,9 +57,10 @@ public class HomeTests : GameTest
 		Assert.True(popup.activeSelf);
 		Assert.DoesNotContain("ad shown", Output);
 		popup.SetActive(false);
-		Run("key Escape");
+		Run("key Escape 3");
 		Assert.True(popup.activeSelf);
 		Assert.Contains("ad shown: interstitial", Output);
+		Assert.Equal(1, Count("sound: pause"));
 	}
 
 	[Fact]

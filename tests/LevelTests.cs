@@ -34,8 +34,11 @@ public class LevelTests : GameTest
 		Run("key LeftArrow 240");
 		Assert.Equal(camera, Main.cameraObj.position.x);
 		Assert.Equal(camera - 3.2f + 0.1f, hero.position.x, 3);
-		Run("down RightButton", "wait 40", "up RightButton");
+		Run("down RightButton", "wait 40", "open DownButton", "down DownButton", "up DownButton");
 		Assert.True(hero.position.x > camera - 2.9f);
+		float x = hero.position.x;
+		Run("wait 10", "up RightButton");
+		Assert.True(hero.position.x > x + 0.1f);
 	}
 
 	[Fact]
@@ -68,7 +71,9 @@ public class LevelTests : GameTest
 		Run("click PopupPause.ButtonResume", "wait 60");
 		Assert.False(Main.popupPause.activeSelf);
 		Assert.Equal(199, Main.numTime);
-		Run("key Escape");
+		int paused = Count("sound: pause");
+		Run("key Escape 3");
+		Assert.Equal(paused + 1, Count("sound: pause"));
 		Assert.True(Main.popupPause.activeSelf);
 		Assert.Equal(0f, Time.timeScale);
 		Main.ChangeCoin(4);
