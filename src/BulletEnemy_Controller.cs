@@ -54,7 +54,7 @@ public class BulletEnemy_Controller : MonoBehaviour
 		// bullet itself removes it.
 		RaycastHit2D _hit =  Physics2D.Linecast (new Vector2 (transform.position.x, transform.position.y + 0.028f), 
 		                                         new Vector2 (transform.position.x,  transform.position.y - 0.028f),
-		                     					 (int)MainScene.Instance.mask_DefaultMap);
+		                     					 MainScene.Instance.mask_DefaultMap);
 		if (_hit &&  _hit.collider != null) {
 			Destroy(gameObject);
 		} 

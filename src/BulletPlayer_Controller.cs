@@ -183,7 +183,7 @@ public class BulletPlayer_Controller : MonoBehaviour
 		// as it lands on them.
 		RaycastHit2D _hit =  Physics2D.Linecast (new Vector2 (transform.position.x, transform.position.y + 0.1f), 
 		                                         new Vector2 (transform.position.x,  transform.position.y - 0.18f),
-		                                        (int)bulletMask);
+		                                        bulletMask);
 		if (_hit &&  _hit.collider != null) {
 
 			if(_hit.transform.gameObject.tag == EncryptManager.getInstance().decode("KgYKLh4=") ||
@@ -210,7 +210,7 @@ public class BulletPlayer_Controller : MonoBehaviour
 		// direction of travel.
 		RaycastHit2D _hitLeftAndRight =  Physics2D.Linecast (new Vector2 (transform.position.x - 0.151f, transform.position.y - 0.1f), 
 		                                         new Vector2 (transform.position.x + 0.151f,  transform.position.y - 0.1f),
-		                                         (int)bulletDoiHuong);
+		                                         bulletDoiHuong);
 		
 
 		Debug.DrawLine (new Vector2 (transform.position.x - 0.151f, transform.position.y - 0.1f), 

@@ -238,7 +238,7 @@ public class EnemyController : MonoBehaviour
 					RaycastHit2D _hit =  Physics2D.Linecast (
 	                                          new Vector3 (transform.position.x - box2d.size.x * revert, transform.position.y), 
 	                                          new Vector3 (transform.position.x - box2d.size.x * revert,   transform.position.y - 0.28f),
-	                                          (int)groundMask);
+	                                          groundMask);
 				
 					if(_hit.collider == null)
 					{
@@ -261,7 +261,7 @@ public class EnemyController : MonoBehaviour
 					                                               transform.position.y - 0.28f), 
 				                                      new Vector3 (transform.position.x - box2d.size.x * revertBrick,   
 					                                               transform.position.y + 0.1f),
-				                                      (int)groundMaskBrick);
+				                                      groundMaskBrick);
 				if(_hitBrick.collider != null)
 				{
 					normalizedHorizontalSpeed = -normalizedHorizontalSpeed;

@@ -429,7 +429,7 @@ public class PlayerController : MonoBehaviour
             {
                 // Three vertical linecasts at x offsets of +0.126, 0 and -0.126, each from 0.21
                 // above the hero down to 0.438 below, against the enemy layer only.
-                RaycastHit2D hitinfo_x1 = Physics2D.Linecast(new Vector2(transform.position.x - 0.126f * i, transform.position.y + 0.21f), new Vector2(transform.position.x - 0.126f * i, transform.position.y - 0.438f), (int)MainScene.Instance.layerEnemy);
+                RaycastHit2D hitinfo_x1 = Physics2D.Linecast(new Vector2(transform.position.x - 0.126f * i, transform.position.y + 0.21f), new Vector2(transform.position.x - 0.126f * i, transform.position.y - 0.438f), MainScene.Instance.layerEnemy);
                 Debug.DrawLine(new Vector2(transform.position.x - 0.126f * i, transform.position.y + 0.21f), new Vector2(transform.position.x - 0.126f * i, transform.position.y - 0.438f), Color.blue);
 
                 if (hitinfo_x1)

@@ -35,7 +35,7 @@ public class ReadyScene : MonoBehaviour {
 		numLevelCenter.text = EncryptManager.getInstance().decode("XkU=") + GameContex.curLevel;
 		numLevelTop.text = EncryptManager.getInstance().decode("XkU=") + GameContex.curLevel;
 		ChangeCoin ();
-		SetScore ((int) GameContex.numScore);
+		SetScore (GameContex.numScore);
 		// The flag is cleared after showing, so the ad appears only once per time it is set.
 		if (GameContex.admodShowReadyScene) {
 			ShowAdmob.Instance.ShowBigBanner ();
