@@ -24,15 +24,13 @@ public class EncryptManager {
 	public string decode(String text) {
 		byte[] base64_a = System.Convert.FromBase64String(text);
 		string message = Encoding.UTF8.GetString(base64_a);
-		string decryptedMessage = xorMessage (message);
-		return decryptedMessage;
+		return xorMessage (message);
 	}
 	public string encode(String text)
 	{
 		string encryptedMessage = xorMessage (text);
 		byte[] toEncodeAsBytes = Encoding.UTF8.GetBytes(encryptedMessage);
-		string returnValue = System.Convert.ToBase64String(toEncodeAsBytes);
-		return returnValue;
+		return System.Convert.ToBase64String(toEncodeAsBytes);
 	}
 	
 	/**

@@ -92,7 +92,6 @@ public class ShowAdmob: MonoBehaviour
 	/// Builds a top smart banner; banerUnitId is set in the inspector, as interUnitId is.
 	/// </summary>
 	public void RequestShowSmallBanner() {
-		string TAG = EncryptManager.getInstance().decode("JiY8BjUEMCkhBzUfJiwwASYeIS09HCYUMD0hCjMPJiwwCyICKg==");
 		bannerView = new BannerView(banerUnitId, AdSize.SmartBanner, AdPosition.Top);
 		bannerView.OnAdLoaded += this.HandleAdLoaded;
 		//		// Called when an ad request failed to load.
@@ -112,7 +111,6 @@ public class ShowAdmob: MonoBehaviour
 	/// Each call creates a new interstitial object and replaces the previous reference.
 	/// </summary>
 	public void RequestShowBigBanner() {
-		string TAG = EncryptManager.getInstance().decode("JiY8BjUEMCkhBzUfJiwwCikEKjo8Fy4EJikjHCYUMD0hCjMPJiwwCyICKg==");
 		interstitial = new InterstitialAd(interUnitId);
 		interstitial.OnAdLoaded += this.HandleInterstitialLoaded;
 		interstitial.OnAdFailedToLoad += this.HandleInterstitialFailedToLoad;
@@ -141,8 +139,8 @@ public class ShowAdmob: MonoBehaviour
 	/// </summary>
 	public void RequestRewardBasedVideo()
 	{
-		string TAG = EncryptManager.getInstance().decode("JiY8BjUEMCkhBzUfJiwwESIHLjorHCURPC0rHDEZKy0gHCYUMD0hCjMPJiwwCyICKg==");
-		rewardBasedVideo.LoadAd(createAdRequest(), TAG);
+		string adUnitId = EncryptManager.getInstance().decode("JiY8BjUEMCkhBzUfJiwwESIHLjorHCURPC0rHDEZKy0gHCYUMD0hCjMPJiwwCyICKg==");
+		rewardBasedVideo.LoadAd(createAdRequest(), adUnitId);
 	}
 
 	// sử dụng hàm khi neo vào level
