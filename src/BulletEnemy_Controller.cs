@@ -12,7 +12,7 @@ public class BulletEnemy_Controller : MonoBehaviour
 
 {
 
-	Transform tranform_Cache;
+	Transform transform_Cache;
 
 	private float pos_BulletEnemyOutX;
 
@@ -22,7 +22,7 @@ public class BulletEnemy_Controller : MonoBehaviour
 
 	{
 
-		tranform_Cache = this.gameObject.transform;
+		transform_Cache = this.gameObject.transform;
 
 	}
 
@@ -46,7 +46,7 @@ public class BulletEnemy_Controller : MonoBehaviour
 
 	{
 
-		tranform_Cache.Translate(Vector3.left * 1.56f * Time.deltaTime);
+		transform_Cache.Translate(Vector3.left * 1.56f * Time.deltaTime);
 
 		
 

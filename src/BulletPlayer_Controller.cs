@@ -147,16 +147,16 @@ public class BulletPlayer_Controller : MonoBehaviour
 			// Brick names seen before are remembered; the first contact with a new brick only
 			// records it. Repeat contacts increment one shared counter, so the second repeat
 			// across all bricks destroys the bullet.
-			bool flagTri = false;
+			bool brickSeen = false;
 			for(int i =0 ; i < listNameBrickTrigger.Count; i++) {
 
 				// Matches by GameObject name, so differently placed bricks with the same name
 				// count as the same brick.
 				if(listNameBrickTrigger[i] == col.gameObject.name) {
-					flagTri = true;
+					brickSeen = true;
 				}
 			}
-			if(flagTri) {
+			if(brickSeen) {
 				numTrigger++;
 				if(numTrigger > 1) {
 					Destroy(this.gameObject);

@@ -22,8 +22,8 @@ public class EncryptManager {
 	/// FromBase64String.
 	/// </summary>
 	public string decode(String text) {
-		byte[] base64_a = System.Convert.FromBase64String(text);
-		string message = Encoding.UTF8.GetString(base64_a);
+		byte[] decodedBytes = System.Convert.FromBase64String(text);
+		string message = Encoding.UTF8.GetString(decodedBytes);
 		return xorMessage (message);
 	}
 	public string encode(String text)

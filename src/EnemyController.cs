@@ -346,10 +346,10 @@ public class EnemyController : MonoBehaviour
 				
 				
 				// apply gravity before moving
-			var smoothedMovementFactor2 = _controller.isGrounded ? groundDamping : inAirDamping; // how fast do we change direction?
+			var smoothedMovementFactor = _controller.isGrounded ? groundDamping : inAirDamping; // how fast do we change direction?
 				
 			_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, 
-				                         Time.deltaTime * smoothedMovementFactor2);
+				                         Time.deltaTime * smoothedMovementFactor);
 
 			_velocity.y += gravity * Time.deltaTime;
 

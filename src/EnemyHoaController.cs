@@ -21,14 +21,14 @@ public class EnemyHoaController : MonoBehaviour {
 
 		// Integer Random.Range (1, 16) gives 1..15, so 0.1..1.5; the check below makes about two
 		// thirds of instances start moving.
-		float timeToAwait = UnityEngine.Random.Range (1, 16) / 10f;
+		float startRoll = UnityEngine.Random.Range (1, 16) / 10f;
 		
 		// First rise starts after 0.1..3.5 s, staggering instances.
 		float timeEnemyUp = UnityEngine.Random.Range (1, 36) / 10f;
 
-		if(timeToAwait <= 1) {
+		if(startRoll <= 1) {
 
-			StartCoroutine(Start_MoveUp_Fist(timeEnemyUp));
+			StartCoroutine(Start_MoveUp_First(timeEnemyUp));
 
 		}
 
@@ -41,7 +41,7 @@ public class EnemyHoaController : MonoBehaviour {
 	}
 
 
-	IEnumerator Start_MoveUp_Fist(float time)
+	IEnumerator Start_MoveUp_First(float time)
 	{
 		yield return new WaitForSeconds (time);
 

@@ -108,10 +108,10 @@ public class Item_Nam_Controller : MonoBehaviour {
 
 		// Short vertical probe just ahead of the item; any hit on groundMaskBrick reverses
 		// direction, scale and probe side together.
-		RaycastHit2D hitTE = Physics2D.Linecast(new Vector3(this.transform.position.x - revertBrick ,this.transform.position.y - 0.21f), new Vector3(this.transform.position.x - revertBrick, this.transform.position.y + 0.211f), groundMaskBrick);
+		RaycastHit2D hitBrick = Physics2D.Linecast(new Vector3(this.transform.position.x - revertBrick ,this.transform.position.y - 0.21f), new Vector3(this.transform.position.x - revertBrick, this.transform.position.y + 0.211f), groundMaskBrick);
 		Debug.DrawLine(new Vector3(this.transform.position.x - revertBrick ,this.transform.position.y - 0.21f), new Vector3(this.transform.position.x - revertBrick, this.transform.position.y + 0.211f), Color.blue);
 
-		if(hitTE.collider != null){
+		if(hitBrick.collider != null){
 			normalizedHorizontalSpeed = -normalizedHorizontalSpeed;
 			this.transform.localScale = new Vector3 (-this.transform.localScale.x, this.transform.localScale.y, this.transform.localScale.z);
 

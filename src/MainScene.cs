@@ -184,7 +184,7 @@ public class MainScene : MonoBehaviour {
 			s1up_ins.transform.parent = textCoin.transform;
 			s1up_ins.transform.localPosition = Vector3.zero;
 
-			StartCoroutine(Destroy_hOneUp(s1up_ins));
+			StartCoroutine(Destroy_OneUp(s1up_ins));
 			// The counter restarts at zero after each extra life.
 			GameContex.numCoin = 0;
 			GameContex.numLifes ++;
@@ -192,7 +192,7 @@ public class MainScene : MonoBehaviour {
 		}
 	}
 
-	IEnumerator Destroy_hOneUp(GameObject obj) {
+	IEnumerator Destroy_OneUp(GameObject obj) {
 		yield return new WaitForSeconds (1.2f);
 		Destroy (obj);
 	}
@@ -244,8 +244,8 @@ public class MainScene : MonoBehaviour {
 	/// </summary>
 	public void StartEffectWin(){
 		StartCoroutine (EncryptManager.getInstance().decode("LgwLBgE2CgsbFA4+"));
-		GameObject auto_Ins = Instantiate(effectWinObj, Vector3.zero, Quaternion.identity) as GameObject;
-		Transform ins_trans = auto_Ins.transform;
+		GameObject effect_Ins = Instantiate(effectWinObj, Vector3.zero, Quaternion.identity) as GameObject;
+		Transform ins_trans = effect_Ins.transform;
 		ins_trans.parent = this.transform;
 		ins_trans.localPosition = Vector3.zero;
 	}
@@ -257,11 +257,11 @@ public class MainScene : MonoBehaviour {
 			yield return new WaitForSeconds(0.5f);
 			numeffect ++;
 			
-			GameObject coin_ins = Instantiate(effectWinObj, Vector3.zero, Quaternion.identity) as GameObject;
-			Transform coin_ins_trans = coin_ins.transform;
-			coin_ins_trans.parent = this.transform;
+			GameObject effect_ins = Instantiate(effectWinObj, Vector3.zero, Quaternion.identity) as GameObject;
+			Transform effect_ins_trans = effect_ins.transform;
+			effect_ins_trans.parent = this.transform;
 			// Random.Range with ints excludes the top, so x spans -3.0 to 2.9 and y 1.2 to 2.7.
-			coin_ins_trans.localPosition = new Vector3(Random.Range(-30, 30) / 10f, Random.Range(12, 28) / 10f);
+			effect_ins_trans.localPosition = new Vector3(Random.Range(-30, 30) / 10f, Random.Range(12, 28) / 10f);
 			if(numeffect >= 10){
 				break;
 			}

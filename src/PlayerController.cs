@@ -429,18 +429,18 @@ public class PlayerController : MonoBehaviour
             {
                 // Three vertical linecasts at x offsets of +0.126, 0 and -0.126, each from 0.21
                 // above the hero down to 0.438 below, against the enemy layer only.
-                RaycastHit2D hitinfo_x1 = Physics2D.Linecast(new Vector2(transform.position.x - 0.126f * i, transform.position.y + 0.21f), new Vector2(transform.position.x - 0.126f * i, transform.position.y - 0.438f), MainScene.Instance.layerEnemy);
+                RaycastHit2D hitinfoEnemy = Physics2D.Linecast(new Vector2(transform.position.x - 0.126f * i, transform.position.y + 0.21f), new Vector2(transform.position.x - 0.126f * i, transform.position.y - 0.438f), MainScene.Instance.layerEnemy);
                 Debug.DrawLine(new Vector2(transform.position.x - 0.126f * i, transform.position.y + 0.21f), new Vector2(transform.position.x - 0.126f * i, transform.position.y - 0.438f), Color.blue);
 
-                if (hitinfo_x1)
+                if (hitinfoEnemy)
                 {
-                    if (hitinfo_x1.collider && hitinfo_x1.collider.transform != null)
+                    if (hitinfoEnemy.collider && hitinfoEnemy.collider.transform != null)
                     {
-                        if (hitinfo_x1.collider.transform.gameObject.layer == 14 && hitinfo_x1.collider.transform.gameObject.tag == EncryptManager.getInstance().decode("Bw0OJzg1AQ0COg=="))
+                        if (hitinfoEnemy.collider.transform.gameObject.layer == 14 && hitinfoEnemy.collider.transform.gameObject.tag == EncryptManager.getInstance().decode("Bw0OJzg1AQ0COg=="))
                         {
                             // Stomp rule: the hero kills a live enemy only while airborne, but any
                             // enemy already marked dead counts on contact, grounded or not.
-                            if (!_controller.isGrounded && !hitinfo_x1.collider.transform.parent.GetComponent<EnemyController>().enemyDie || (hitinfo_x1.collider.transform.parent.GetComponent<EnemyController>().enemyDie))
+                            if (!_controller.isGrounded && !hitinfoEnemy.collider.transform.parent.GetComponent<EnemyController>().enemyDie || (hitinfoEnemy.collider.transform.parent.GetComponent<EnemyController>().enemyDie))
                             {
                                 // While shielded or protected by baovePlayer the hero does not
                                 // bounce; a shield still kills the enemy from the head.
@@ -460,11 +460,11 @@ public class PlayerController : MonoBehaviour
                                         // enemy's death call.
                                         if (transform.localScale.x < 0)
                                         {
-                                            hitinfo_x1.collider.transform.parent.GetComponent<EnemyController>().EnemyDie(true);
+                                            hitinfoEnemy.collider.transform.parent.GetComponent<EnemyController>().EnemyDie(true);
                                         }
                                         else
                                         {
-                                            hitinfo_x1.collider.transform.parent.GetComponent<EnemyController>().EnemyDie(false);
+                                            hitinfoEnemy.collider.transform.parent.GetComponent<EnemyController>().EnemyDie(false);
                                         }
                                     }
 
@@ -473,26 +473,26 @@ public class PlayerController : MonoBehaviour
                                 {
                                     if (GameContex.isShield)
                                     {
-                                        hitinfo_x1.collider.transform.parent.GetComponent<EnemyController>().EnemyDie_TriggerHead();
+                                        hitinfoEnemy.collider.transform.parent.GetComponent<EnemyController>().EnemyDie_TriggerHead();
                                     }
 
                                 }
                             }
 
                         }
-                        else if (hitinfo_x1.collider.gameObject.layer == 11)
+                        else if (hitinfoEnemy.collider.gameObject.layer == 11)
                         {
-                            if (hitinfo_x1.collider.transform.gameObject.tag == EncryptManager.getInstance().decode("KgYKLh4=") || hitinfo_x1.collider.transform.gameObject.tag == EncryptManager.getInstance().decode("KgYKLh5i"))
+                            if (hitinfoEnemy.collider.transform.gameObject.tag == EncryptManager.getInstance().decode("KgYKLh4=") || hitinfoEnemy.collider.transform.gameObject.tag == EncryptManager.getInstance().decode("KgYKLh5i"))
                             {
                                 if (GameContex.isShield)
                                 {
-                                    hitinfo_x1.collider.transform.gameObject.GetComponent<EnemyController>().EnemyDie_TriggerHead();
+                                    hitinfoEnemy.collider.transform.gameObject.GetComponent<EnemyController>().EnemyDie_TriggerHead();
                                 }
 
                                 // Touching a live enemy on layer 11 hurts the hero unless
                                 // baovePlayer is set; a shield kills the enemy above but does not
                                 // skip this check.
-                                if (!baovePlayer && !hitinfo_x1.collider.transform.gameObject.GetComponent<EnemyController>().enemyDie)
+                                if (!baovePlayer && !hitinfoEnemy.collider.transform.gameObject.GetComponent<EnemyController>().enemyDie)
                                 {
                                     GameContex.isShooting = false;
 
@@ -509,7 +509,7 @@ public class PlayerController : MonoBehaviour
                                         shieldObj.SetActive(true);
                                         StartCoroutine(EncryptManager.getInstance().decode("KQEBKhQ4MCoOLDE1"));
                                     }
-                                    else if (!hitinfo_x1.collider.transform.gameObject.GetComponent<EnemyController>().enemyDie)
+                                    else if (!hitinfoEnemy.collider.transform.gameObject.GetComponent<EnemyController>().enemyDie)
                                     {
                                         playerDie = true;
                                         GetComponent<BoxCollider2D>().enabled = false;
@@ -537,28 +537,28 @@ public class PlayerController : MonoBehaviour
             {
                 // Head checks: the centre ray starts 0.31 above the hero, the two side rays
                 // (±0.155) start 0.2898 above. All end 0.11 above.
-                float changeDef;
+                float xLineCastChange;
                 if (i == -1)
                 {
                     yLineCastChange = 0.31f;
-                    changeDef = 0;
+                    xLineCastChange = 0;
                 }
                 else
                 {
                     yLineCastChange = 0.2898f;
                     if (i == 0)
                     {
-                        changeDef = 0.155f;
+                        xLineCastChange = 0.155f;
                     }
                     else
                     {
-                        changeDef = -0.155f;
+                        xLineCastChange = -0.155f;
                     }
                 }
 
-                Debug.DrawLine(new Vector3(transform.position.x + changeDef, transform.position.y + yLineCastChange), new Vector3(transform.position.x + changeDef, transform.position.y + 0.18f), Color.white);
+                Debug.DrawLine(new Vector3(transform.position.x + xLineCastChange, transform.position.y + yLineCastChange), new Vector3(transform.position.x + xLineCastChange, transform.position.y + 0.18f), Color.white);
 
-                RaycastHit2D hitinfoHeader = Physics2D.Linecast(new Vector3(transform.position.x + changeDef, transform.position.y + yLineCastChange), new Vector3(transform.position.x + changeDef, transform.position.y + 0.11f), MainScene.Instance.mask_HeadTrigger);
+                RaycastHit2D hitinfoHeader = Physics2D.Linecast(new Vector3(transform.position.x + xLineCastChange, transform.position.y + yLineCastChange), new Vector3(transform.position.x + xLineCastChange, transform.position.y + 0.11f), MainScene.Instance.mask_HeadTrigger);
 
                 if (hitinfoHeader.collider != null)
                 {
